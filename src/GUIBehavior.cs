@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class GUIBehavior : MonoBehaviour
+{
+	public GaugeBehavior hunger;
+	public GaugeBehavior stress;
+	public GaugeBehavior povrety;
+
+
+	// Start is called before the first frame update
+	void Start()
+	{
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+		hunger.setMax((int)GameHandler.instance.level.hungerMax);
+		stress.setMax((int)GameHandler.instance.level.stressMax);
+		povrety.setMax((int)GameHandler.instance.level.povertyMax);
+
+		hunger.setCur((int)GameHandler.instance.hunger);
+		stress.setCur((int)GameHandler.instance.stress);
+		povrety.setCur((int)GameHandler.instance.poverty);
+	}
+}
