@@ -16,10 +16,10 @@ public class GameTests
 
 	static string Arrow(string status, int shift = 0) => "Up Left Down Right".Split()[("^<v>".IndexOf(status.Split("commands=")[1][0]) + shift) % 4];
 
-	static void Work(int arrows)
+	static void Work(int arrows, string wait = "0.3")
 	{
 		for (int i = 0; i < arrows; i++)
-			Run(Arrow(Run("0.3")));
+			Run(Arrow(Run(wait)));
 	}
 
 	static int Count<T>(Transform parent) => parent.Cast<Transform>().Count(child => child.GetComponent<T>() != null);
@@ -95,7 +95,7 @@ public class GameTests
 		Run("Activate");
 		Assert.True(Program.pc.activeSelf);
 
-		game.modStress(100);
+		Work(6);
 		Run("Horizontal=1");
 		x = player.position.x;
 		Run("1");
@@ -126,7 +126,7 @@ public class GameTests
 		Assert.Equal(0, Count<LEDBehavior>(Program.pc.transform));
 		Run("2", Arrow(status));
 		Assert.Equal(0, game.contract);
-		Assert.Equal(50, game.poverty);
+		Assert.Equal(75, game.poverty);
 	}
 
 	[Fact]
@@ -136,7 +136,7 @@ public class GameTests
 		Run("Cancel", "Horizontal=1", "1", "Horizontal=0", "Activate");
 		for (int level = 0; level < 5; level++)
 		{
-			Work(4 + 2 * level);
+			Work(8, "2");
 			Assert.Equal(0, game.poverty);
 			Run("3");
 			Assert.False(Program.pc.activeSelf);
