@@ -124,7 +124,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.time = ++frame * Time.deltaTime;
-			objects.ToList().ForEach(Sync);
+			objects.Where(o => o.transform.parent is null).ToList().ForEach(Sync);
 			Each(c => !c.started, c =>
 			{
 				c.started = true;
