@@ -85,10 +85,13 @@ public class LeisureR_BipsBehavior : MonoBehaviour
 			}
 		}
 	}
-	private void OnTriggerExit2D()
+	private void OnTriggerExit2D(Collider2D collision)
 	{
-		trigger = false;
-		through = true;
-		sprite.sprite = smallSprite;
+		if (collision.gameObject.tag == "Player")
+		{
+			trigger = false;
+			through = true;
+			sprite.sprite = smallSprite;
+		}
 	}
 }

@@ -230,5 +230,8 @@ public class GameTests
 		Run("Backspace");
 		Assert.Equal(1, Count<LeisureR_BipsBehavior>(bips));
 		Assert.True(behind != null);
+		Assert.Equal(behind.blue, behind.sprite.sprite);
+		Run("0.02", "Backspace");
+		Assert.Equal(0, Count<LeisureR_BipsBehavior>(bips));
 	}
 }
