@@ -55,6 +55,7 @@ public static class Program
 		blackScreen.SetActive(false);
 
 		pc = New(null, 2000, 0);
+		pc.SetActive(false);
 		New(pc.transform, 2000, 200, 100, 20);
 		WorkingHandler working = pc.AddComponent<WorkingHandler>();
 		working.commandsSpeed = 200;
@@ -74,6 +75,7 @@ public static class Program
 		New(null, 300, 300, 100, 100).AddComponent<InteractBehavior>().toActivate = pc;
 
 		leisureL = New(null, 4000, 0);
+		leisureL.SetActive(false);
 		LeisureL left = leisureL.AddComponent<LeisureL>();
 		left.angleCable = Mathf.PI / 2;
 		left.spawnDistance = 300;
@@ -88,6 +90,7 @@ public static class Program
 		New(null, -300, 300, 100, 100).AddComponent<InteractBehavior>().toActivate = leisureL;
 
 		leisureR = New(null, 6000, 0);
+		leisureR.SetActive(false);
 		GameObject bips = New(leisureR.transform, 6000, -200);
 		leisureR.AddComponent<LeisureR_Activator>().leisureR = bips;
 		LeisureR_GameHandler right = bips.AddComponent<LeisureR_GameHandler>();
