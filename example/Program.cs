@@ -31,7 +31,7 @@ public static class Program
 		game.levels = new GameHandler.levelDifficulty[5];
 		dialogs.dialogs = new DialogHandler.levelDialog[5];
 		dialogs.tutorial = new[] { "Home at last. Walk with the arrow keys.", "Work contracts at the PC: type the arrows it asks for.", "Get paid, then order a pizza before you starve." };
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < game.levels.Length; i++)
 		{
 			game.levels[i] = new GameHandler.levelDifficulty { stressWin = 35, stressMax = 100, hungerLimit = 60, hungerMax = 100, povertyLose = 25, povertyMax = 100, contractMax = 2, SpawnRateL = 0.5f, SpawnRateGrosR = 0.3f, SpawnRatePetitR = 0.5f };
 			dialogs.dialogs[i].livreur = new[] { "Pizza! That makes " + (i + 1) + " today.", "Thanks, see you next time." };

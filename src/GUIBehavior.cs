@@ -15,9 +15,9 @@ public class GUIBehavior : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		hunger.setMax((int)GameHandler.instance.level.hungerMax);
-		stress.setMax((int)GameHandler.instance.level.stressMax);
-		povrety.setMax((int)GameHandler.instance.level.povertyMax);
+		hunger.setMax(GameHandler.instance.level.hungerMax);
+		stress.setMax(GameHandler.instance.level.stressMax);
+		povrety.setMax(GameHandler.instance.level.povertyMax);
 
 		hunger.setCur((int)GameHandler.instance.hunger);
 		stress.setCur((int)GameHandler.instance.stress);

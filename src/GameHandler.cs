@@ -105,13 +105,11 @@ public class GameHandler : MonoBehaviour
 				{
 					if (poverty == 0)
 					{
-						string telephone = "I'm quite hungry, I should order a pizza";
-						instance.text.DisplayFor(telephone, 5);
+						instance.text.DisplayFor("I'm quite hungry, I should order a pizza", 5);
 					}
 					else
 					{
-						string telephone = "I'm quite hungry, but I don't have enough cash, I should try to finish some contracts as soon as possible";
-						instance.text.DisplayFor(telephone, 5);
+						instance.text.DisplayFor("I'm quite hungry, but I don't have enough cash, I should try to finish some contracts as soon as possible", 5);
 					}
 				}
 			}
@@ -120,8 +118,7 @@ public class GameHandler : MonoBehaviour
 
 		if (hunger == level.hungerMax)
 		{
-			string telephone = "Game Over !\n Press 'Space' to start from your last pizza";
-			text.StartDialog(new string[] { telephone }, "Activate");
+			text.StartDialog(new string[] { "Game Over !\n Press 'Space' to start from your last pizza" }, "Activate");
 			isTalking = true;
 			closePC = true;
 			if (Input.GetButtonDown("Activate"))
@@ -305,7 +302,7 @@ public class GameHandler : MonoBehaviour
 
 	public float SetStressRate(float bps, float pg, float pp, float struc) //renvoie le taux de stress à soustraire à l'échec du contrat
 	{
-		return ((float)level.stressFactorContract) / (bps * (pg + struc * pp));
+		return level.stressFactorContract / (bps * (pg + struc * pp));
 	}
 
 	public bool DialoguePrint(string[] line, int i)
