@@ -14,7 +14,7 @@ public class CommandsBehavior : MonoBehaviour
 	private string requiredInput;
 	private string[] allInput;
 	public float waitTime;
-	private float timeLeed;
+	private float timeLead;
 
 	public GameObject red;
 	// Start is called before the first frame update
@@ -24,7 +24,7 @@ public class CommandsBehavior : MonoBehaviour
 		rb = GetComponent<Rigidbody2D>();
 		rand = Mathf.Floor(Random.value * 4);
 		speed = commandsSpeed;
-		timeLeed = 0;
+		timeLead = 0;
 
 		if (next == this)
 			distance = 0;
@@ -55,11 +55,11 @@ public class CommandsBehavior : MonoBehaviour
 			next = this;
 			speed = commandsSpeed;
 			distance = 0;
-			timeLeed = Time.realtimeSinceStartup;
+			timeLead = Time.realtimeSinceStartup;
 		}
 		else
 		{
-			if (next == this && Time.realtimeSinceStartup > timeLeed + waitTime)
+			if (next == this && Time.realtimeSinceStartup > timeLead + waitTime)
 			{
 				if (Input.GetButtonDown(requiredInput))
 				{
@@ -74,7 +74,7 @@ public class CommandsBehavior : MonoBehaviour
 					{
 						if (Input.GetButtonDown(element))
 						{
-							timeLeed = Time.realtimeSinceStartup + 10 * waitTime;
+							timeLead = Time.realtimeSinceStartup + 10 * waitTime;
 							Instantiate(red, transform.position + new Vector3(0, 80, 0), Quaternion.identity, working.transform);
 						}
 					}

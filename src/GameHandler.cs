@@ -17,7 +17,7 @@ public class GameHandler : MonoBehaviour
 	public struct levelDifficulty
 	{
 		public float stressWin;
-		public float stressFactorContract; //taux de stress ajouté si le contrat n's tf pas réussit, il faut le diviser par la rémuneration du contrat, la BPS et le poids pour obtenir le taux de gain de stress
+		public float stressFactorContract; //taux de stress ajouté si le contrat n'est pas réussi, il faut le diviser par la rémuneration du contrat, la BPS et le poids pour obtenir le taux de gain de stress
 		public int stressMax;
 		public float hungerLimit;
 		public int hungerMax;
@@ -166,7 +166,7 @@ public class GameHandler : MonoBehaviour
 		instance.text.StartDialog(dialogHandler.dialog.telephone, "Activate");
 	}
 
-	IEnumerable OnceAfter100ms()
+	IEnumerable OnceAfterHalfSecond()
 	{
 		yield return new WaitForSeconds(0.5f);
 		once = true;
